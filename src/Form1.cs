@@ -253,10 +253,9 @@ namespace CompressorizerRedux
                     this.lstFiles.SelectedIndex = i;
                     this.lstPresize.SelectedIndex = i;
                     this.lstAftersize.SelectedIndex = this.lstAftersize.Items.Count - 1;
-                    // Shows a 1-based count while the bar uses i. After the last of 10 files the
-                    // label reads 10 and the bar sits at 9 of 10.
+                    // The label and the bar both show the number of files done.
                     this.lblProgress.Text = (i + 1).ToString();
-                    this.progressBar1.Value = i;
+                    this.progressBar1.Value = i + 1;
                     // StartProcess blocks the UI thread. This pump between files is the only point
                     // where a Stop click is handled, so a stop takes effect after the current file
                     // finishes.
@@ -278,9 +277,9 @@ namespace CompressorizerRedux
             {
                 num4 += Convert.ToInt32(this.lstAftersize.Items[j].ToString());
             }
-            // Truncating division with no added one, unlike the before total. lblSaved below is
-            // the difference of the two label texts. Example: 2048 KB after shows 2.
-            this.lblAfterTotal.Text = (num4 / 0x400).ToString();
+            // Same formula as the before total, so lblSaved below, the difference of the two
+            // label texts, is 0 when nothing shrank. Example: 2048 KB after shows 3.
+            this.lblAfterTotal.Text = ((num4 / 0x400) + 1).ToString();
             this.lblSaved.Text = (Convert.ToInt32(this.lblPreTotal.Text) - Convert.ToInt32(this.lblAfterTotal.Text)).ToString();
             switch (GetSystemLanguage())
             {
