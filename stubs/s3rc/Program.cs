@@ -12,11 +12,6 @@ internal static class Program
 
     private static int Main(string[] args)
     {
-        if (args.Length == 0)
-        {
-            Console.Error.WriteLine("usage: s3rc.exe [-fD] <file>");
-            return 2;
-        }
         bool fast = args.Length > 1 && args[0] == "-fD";
         string path = args[args.Length - 1];
         byte[] data = File.ReadAllBytes(path);
