@@ -110,9 +110,12 @@ namespace CompressorizerRedux
         }
         private void btnAddFiles_Click(object sender, EventArgs e)
         {
-            this.folderBrowserDialog1.ShowDialog();
-            // The type check runs after the folder dialog closes, so with no types chosen the user
-            // still picks a folder before seeing the error.
+            // A cancelled dialog adds nothing. The type check runs after the folder dialog closes,
+            // so with no types chosen the user still picks a folder before seeing the error.
+            if (this.folderBrowserDialog1.ShowDialog() != DialogResult.OK)
+            {
+                return;
+            }
             if (this.countTrues() == 0)
             {
                 switch (GetSystemLanguage())
@@ -189,9 +192,10 @@ namespace CompressorizerRedux
                 {
                     num3 += Convert.ToInt32(this.lstPresize.Items[j].ToString());
                 }
-                // Sum of the KB entries converted to MB, plus one: 2048 KB shows 3 and 500 KB
-                // shows 1. btnRemove_Click repeats this formula, so keep both alike.
-                this.lblPreTotal.Text = ((num3 / 0x400) + 1).ToString();
+                // Sum of the KB entries in whole MB, truncated: 2048 KB shows 2 and 500 KB shows 0.
+                // btnRemove_Click and the after total in btnGo_Click repeat this formula, so keep
+                // them alike.
+                this.lblPreTotal.Text = (num3 / 0x400).ToString();
             }
         }
 
@@ -230,8 +234,8 @@ namespace CompressorizerRedux
             this.btnGo.Enabled = false;
             this.btnStop.Enabled = true;
             // Starts at Position so a run resumed after Stop skips files already done.
-            // lstAftersize is only appended to, so its indices line up with lstFiles because of
-            // this.
+            // lstAftersize holds one entry for each file done, so its indices line up with lstFiles
+            // because of this.
             for (int i = this.Position; i < this.lstFiles.Items.Count; i++)
             {
                 if (this.Going > 0)
@@ -278,8 +282,8 @@ namespace CompressorizerRedux
                 num4 += Convert.ToInt32(this.lstAftersize.Items[j].ToString());
             }
             // Same formula as the before total, so lblSaved below, the difference of the two
-            // label texts, is 0 when nothing shrank. Example: 2048 KB after shows 3.
-            this.lblAfterTotal.Text = ((num4 / 0x400) + 1).ToString();
+            // label texts, is 0 when nothing shrank. Example: 2048 KB after shows 2.
+            this.lblAfterTotal.Text = (num4 / 0x400).ToString();
             this.lblSaved.Text = (Convert.ToInt32(this.lblPreTotal.Text) - Convert.ToInt32(this.lblAfterTotal.Text)).ToString();
             switch (GetSystemLanguage())
             {
@@ -321,15 +325,22 @@ namespace CompressorizerRedux
             else
             {
                 int selectedIndex = this.lstFiles.SelectedIndex;
-                // Removes the same index from both parallel lists so they stay aligned.
+                // Removes the same index from the parallel lists so they stay aligned. A file
+                // already done by a stopped run also leaves lstAftersize, and the resume point
+                // moves back with it.
                 this.lstPresize.Items.RemoveAt(selectedIndex);
                 this.lstFiles.Items.RemoveAt(selectedIndex);
+                if (selectedIndex < this.Position)
+                {
+                    this.lstAftersize.Items.RemoveAt(selectedIndex);
+                    this.Position--;
+                }
                 int num2 = 0;
                 for (int i = 0; i < this.lstPresize.Items.Count; i++)
                 {
                     num2 += Convert.ToInt32(this.lstPresize.Items[i].ToString());
                 }
-                this.lblPreTotal.Text = ((num2 / 0x400) + 1).ToString();
+                this.lblPreTotal.Text = (num2 / 0x400).ToString();
                 // Same count as lstFiles while the two lists stay aligned.
                 this.lblFiles.Text = this.lstPresize.Items.Count.ToString();
             }

@@ -8,7 +8,7 @@ namespace CompressorizerRedux.Tests
     {
         private static int Total(string[] kilobytes)
         {
-            return kilobytes.Sum(int.Parse) / 1024 + 1;
+            return kilobytes.Sum(int.Parse) / 1024;
         }
 
         [Theory]
@@ -71,9 +71,12 @@ namespace CompressorizerRedux.Tests
                 Assert.True(d.Get<Button>("btnGo").Enabled);
                 Assert.False(d.Get<Button>("btnStop").Enabled);
 
+                // A file done before the stop is removed: the resumed run does the other two.
+                d.Get<ListBox>("lstFiles").SelectedIndex = 0;
+                d.Click("btnRemove");
                 d.Click("btnGo");
                 Assert.Equal(d.Items("lstPresize"), d.Items("lstAftersize"));
-                Assert.Equal("3", d.Label("lblProgress"));
+                Assert.Equal("2", d.Label("lblProgress"));
                 Assert.Equal("0", d.Label("lblSaved"));
                 Assert.Equal("操作成功！", d.Dialogs.Last());
             }

@@ -19,6 +19,8 @@ namespace CompressorizerRedux.Tests
     {
         public readonly Form1 Form = new Form1();
         public readonly List<string> Dialogs = new List<string>();
+        /// <summary>The button the timer answers each dialog with.</summary>
+        public DialogResult Answer = DialogResult.OK;
         public readonly string Folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         private readonly Timer closer = new Timer { Interval = 50 };
 
@@ -33,7 +35,7 @@ namespace CompressorizerRedux.Tests
                 foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f != Form).ToList())
                 {
                     Dialogs.Add(dialog.Text);
-                    dialog.Close();
+                    dialog.DialogResult = Answer;
                 }
             };
             closer.Start();

@@ -75,19 +75,20 @@ namespace CompressorizerRedux.Tests
                 Assert.Equal(new[] { a, b }, d.Items("lstFiles"));
                 Assert.Equal(new[] { "1", "2048" }, d.Items("lstPresize"));
                 Assert.Equal("2", d.Label("lblFiles"));
-                Assert.Equal("3", d.Label("lblPreTotal"));
+                Assert.Equal("2", d.Label("lblPreTotal"));
 
                 d.Click("btnClear");
                 d.Get<CheckBox>("chkRecursive").Checked = true;
                 d.AddFiles(d.Folder);
                 Assert.Equal(new[] { a, b, sub }.OrderBy(p => p), d.Items("lstFiles").OrderBy(p => p));
                 Assert.Equal("3", d.Label("lblFiles"));
-                Assert.Equal("4", d.Label("lblPreTotal"));
+                Assert.Equal("3", d.Label("lblPreTotal"));
 
-                d.Click("btnClear");
-                d.AddFiles("");
-                Assert.Empty(d.Items("lstFiles"));
-                Assert.DoesNotContain("错误", d.Dialogs);
+                // Cancelling the folder dialog adds nothing, not even the folder chosen before.
+                d.Answer = DialogResult.Cancel;
+                d.Click("btnAddFiles");
+                Assert.Equal(3, d.Items("lstFiles").Length);
+                Assert.Equal("3", d.Label("lblFiles"));
             }
         }
 
@@ -99,14 +100,14 @@ namespace CompressorizerRedux.Tests
                 string a = d.MakeFile("a.package", 3 * 1024 * 1024);
                 d.MakeFile("b.package", 1024 * 1024);
                 d.AddFiles(d.Folder);
-                Assert.Equal("5", d.Label("lblPreTotal"));
+                Assert.Equal("4", d.Label("lblPreTotal"));
 
                 d.Get<ListBox>("lstFiles").SelectedIndex = 1;
                 d.Click("btnRemove");
                 Assert.Equal(new[] { a }, d.Items("lstFiles"));
                 Assert.Equal(new[] { "3072" }, d.Items("lstPresize"));
                 Assert.Equal("1", d.Label("lblFiles"));
-                Assert.Equal("4", d.Label("lblPreTotal"));
+                Assert.Equal("3", d.Label("lblPreTotal"));
 
                 d.Get<ListBox>("lstFiles").SelectedIndex = -1;
                 d.Click("btnRemove");
