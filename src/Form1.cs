@@ -134,48 +134,48 @@ namespace CompressorizerRedux
             {
                 // Sized by countTrues, so the if chain below must test exactly the same flags. A
                 // type added to one but not the other overruns the array or leaves null patterns.
-                string[] s = new string[this.countTrues()];
+                string[] patterns = new string[this.countTrues()];
                 int i = 0;
                 if (package)
                 {
-                    s[i] = "*.package";
+                    patterns[i] = "*.package";
                     i++;
                 }
                 if (nhd)
                 {
-                    s[i] = "*.nhd";
+                    patterns[i] = "*.nhd";
                     i++;
                 }
                 if (dbc)
                 {
-                    s[i] = "*.dbc";
+                    patterns[i] = "*.dbc";
                     i++;
                 }
                 if (world)
                 {
-                    s[i] = "*.world";
+                    patterns[i] = "*.world";
                     i++;
                 }
                 if (sim)
                 {
-                    s[i] = "*.sim";
+                    patterns[i] = "*.sim";
                     i++;
                 }
                 if (sims3)
                 {
-                    s[i] = "*.sims3";
+                    patterns[i] = "*.sims3";
                     i++;
                 }
                 if (sims3pack)
                 {
-                    s[i] = "*.sims3pack";
+                    patterns[i] = "*.sims3pack";
                     i++;
                 }
                 // Nothing removes duplicates, so adding the same folder twice lists, and later
                 // recompresses, each file twice.
-                for (int j = 0; j < s.Length; j++)
+                for (int j = 0; j < patterns.Length; j++)
                 {
-                    string[] files = IOTools.GetFiles(this.folderBrowserDialog1.SelectedPath, s[j], this.chkRecursive.Checked);
+                    string[] files = IOTools.GetFiles(this.folderBrowserDialog1.SelectedPath, patterns[j], this.chkRecursive.Checked);
                     for (int k = 0; k < files.Length; k++)
                     {
                         this.lstFiles.Items.Add(files[k]);
@@ -187,15 +187,15 @@ namespace CompressorizerRedux
                     }
                 }
                 this.lblFiles.Text = this.lstFiles.Items.Count.ToString();
-                int num3 = 0;
+                int totalKB = 0;
                 for (int j = 0; j < this.lstPresize.Items.Count; j++)
                 {
-                    num3 += Convert.ToInt32(this.lstPresize.Items[j].ToString());
+                    totalKB += Convert.ToInt32(this.lstPresize.Items[j].ToString());
                 }
                 // Sum of the KB entries in whole MB, truncated: 2048 KB shows 2 and 500 KB shows 0.
                 // btnRemove_Click and the after total in btnGo_Click repeat this formula, so keep
                 // them alike.
-                this.lblPreTotal.Text = (num3 / 0x400).ToString();
+                this.lblPreTotal.Text = (totalKB / 0x400).ToString();
             }
         }
 
@@ -276,14 +276,14 @@ namespace CompressorizerRedux
                     return;
                 }
             }
-            int num4 = 0;
+            int totalKB = 0;
             for (int j = 0; j < this.lstAftersize.Items.Count; j++)
             {
-                num4 += Convert.ToInt32(this.lstAftersize.Items[j].ToString());
+                totalKB += Convert.ToInt32(this.lstAftersize.Items[j].ToString());
             }
             // Same formula as the before total, so lblSaved below, the difference of the two
             // label texts, is 0 when nothing shrank. Example: 2048 KB after shows 2.
-            this.lblAfterTotal.Text = (num4 / 0x400).ToString();
+            this.lblAfterTotal.Text = (totalKB / 0x400).ToString();
             this.lblSaved.Text = (Convert.ToInt32(this.lblPreTotal.Text) - Convert.ToInt32(this.lblAfterTotal.Text)).ToString();
             switch (GetSystemLanguage())
             {
@@ -335,12 +335,12 @@ namespace CompressorizerRedux
                     this.lstAftersize.Items.RemoveAt(selectedIndex);
                     this.Position--;
                 }
-                int num2 = 0;
+                int totalKB = 0;
                 for (int i = 0; i < this.lstPresize.Items.Count; i++)
                 {
-                    num2 += Convert.ToInt32(this.lstPresize.Items[i].ToString());
+                    totalKB += Convert.ToInt32(this.lstPresize.Items[i].ToString());
                 }
-                this.lblPreTotal.Text = (num2 / 0x400).ToString();
+                this.lblPreTotal.Text = (totalKB / 0x400).ToString();
                 // Same count as lstFiles while the two lists stay aligned.
                 this.lblFiles.Text = this.lstPresize.Items.Count.ToString();
             }
@@ -357,36 +357,36 @@ namespace CompressorizerRedux
         }
         private int countTrues()
         {
-            int num = 0;
+            int count = 0;
             if (this.package)
             {
-                num++;
+                count++;
             }
             if (this.nhd)
             {
-                num++;
+                count++;
             }
             if (this.dbc)
             {
-                num++;
+                count++;
             }
             if (this.world)
             {
-                num++;
+                count++;
             }
             if (this.sim)
             {
-                num++;
+                count++;
             }
             if (this.sims3)
             {
-                num++;
+                count++;
             }
             if (this.sims3pack)
             {
-                num++;
+                count++;
             }
-            return num;
+            return count;
         }
 
         private void dbcToolStripMenuItem_Click(object sender, EventArgs e)
