@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
@@ -105,8 +104,7 @@ namespace CompressorizerRedux
         /// </summary>
         private static string GetSystemLanguage()
         {
-            var result = CultureInfo.InstalledUICulture.Name.ToLower();//获取当前语言环境名称
-            return result;
+            return CultureInfo.InstalledUICulture.Name.ToLower();//获取当前语言环境名称
         }
         private void btnAddFiles_Click(object sender, EventArgs e)
         {
@@ -182,8 +180,7 @@ namespace CompressorizerRedux
                         FileInfo info = new FileInfo(files[k]);
                         // Whole KB, truncated: 1536 bytes shows 1, and files under 1024 bytes show
                         // 0.
-                        long num2 = info.Length / 0x400L;
-                        this.lstPresize.Items.Add(num2.ToString());
+                        this.lstPresize.Items.Add((info.Length / 0x400L).ToString());
                     }
                 }
                 this.lblFiles.Text = this.lstFiles.Items.Count.ToString();
@@ -252,8 +249,7 @@ namespace CompressorizerRedux
                     // The size is re-read from the same path after the process has exited, so it
                     // reflects whatever s3rc.exe left in that file.
                     FileInfo info = new FileInfo(this.lstFiles.Items[i].ToString());
-                    long num2 = info.Length / 0x400L;
-                    this.lstAftersize.Items.Add(num2.ToString());
+                    this.lstAftersize.Items.Add((info.Length / 0x400L).ToString());
                     this.lstFiles.SelectedIndex = i;
                     this.lstPresize.SelectedIndex = i;
                     this.lstAftersize.SelectedIndex = this.lstAftersize.Items.Count - 1;
@@ -607,15 +603,13 @@ namespace CompressorizerRedux
             this.btnStop.TabIndex = 0x17;
             this.btnStop.Text = "停止!";
             this.btnStop.Click += new EventHandler(this.btnStop_Click);
-            ToolStripItem[] toolStripItems = new ToolStripItem[] { this.chooseFileTypesToolStripMenuItem, this.tsmiHanHua };
-            this.menuStrip1.Items.AddRange(toolStripItems);
+            this.menuStrip1.Items.AddRange(new ToolStripItem[] { this.chooseFileTypesToolStripMenuItem, this.tsmiHanHua });
             this.menuStrip1.Location = new Point(0, 0);
             this.menuStrip1.Name = "menuStrip1";
             this.menuStrip1.Size = new Size(0x3b7, 0x19);
             this.menuStrip1.TabIndex = 0x18;
             this.menuStrip1.Text = "menuStrip1";
-            ToolStripItem[] toolStripItemArray2 = new ToolStripItem[] { this.packageToolStripMenuItem, this.sims3packToolStripMenuItem, this.worldToolStripMenuItem, this.dbcToolStripMenuItem, this.simToolStripMenuItem, this.nhdToolStripMenuItem, this.sims3ToolStripMenuItem, this.toolStripMenuItem1, this.selectAllToolStripMenuItem, this.selectNoneToolStripMenuItem };
-            this.chooseFileTypesToolStripMenuItem.DropDownItems.AddRange(toolStripItemArray2);
+            this.chooseFileTypesToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] { this.packageToolStripMenuItem, this.sims3packToolStripMenuItem, this.worldToolStripMenuItem, this.dbcToolStripMenuItem, this.simToolStripMenuItem, this.nhdToolStripMenuItem, this.sims3ToolStripMenuItem, this.toolStripMenuItem1, this.selectAllToolStripMenuItem, this.selectNoneToolStripMenuItem });
             this.chooseFileTypesToolStripMenuItem.Name = "chooseFileTypesToolStripMenuItem";
             this.chooseFileTypesToolStripMenuItem.Size = new Size(92, 0x15);
             this.chooseFileTypesToolStripMenuItem.Text = "选择文件类型";
@@ -946,7 +940,7 @@ namespace CompressorizerRedux
 
         private void tsmiHanHua_Click(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start("http://game.ali213.net/forum-242-1.html");
+            Process.Start("http://game.ali213.net/forum-242-1.html");
         }
 
     }
