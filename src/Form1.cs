@@ -917,24 +917,24 @@ namespace CompressorizerRedux
                 case "zh-tw":
                 case "zh-hk":
                     this.Text = "Compressorizer 終極版! - 將包文件重新封裝成更小的";
-              this.chooseFileTypesToolStripMenuItem.Text = "選擇文件類型";
-              this.selectAllToolStripMenuItem.Text = "選擇全部";
-              this.selectNoneToolStripMenuItem.Text = "全部不選擇";
-              this.tsmiHanHua.Text = "漢化：Ralnevio";
-              this.label1.Text = "需要壓縮的文件列表";
-              this.label2.Text = "總文件數:";
-              this.label3.Text = "總大小(MB):";
-              this.label5.Text = "處理之前";
-              this.label6.Text = "處理之後";
-              this.label7.Text = "節省空間(MB):";
-              this.label8.Text = "處理";
-              this.btnAddFiles.Text = "添加文件到列表";
-              this.btnRemove.Text = "從列表中移除所選文件";
-              this.chkRecursive.Text = "遍歷子目錄?";
-              this.btnGo.Text = "應用!";
+                    this.chooseFileTypesToolStripMenuItem.Text = "選擇文件類型";
+                    this.selectAllToolStripMenuItem.Text = "選擇全部";
+                    this.selectNoneToolStripMenuItem.Text = "全部不選擇";
+                    this.tsmiHanHua.Text = "漢化：Ralnevio";
+                    this.label1.Text = "需要壓縮的文件列表";
+                    this.label2.Text = "總文件數:";
+                    this.label3.Text = "總大小(MB):";
+                    this.label5.Text = "處理之前";
+                    this.label6.Text = "處理之後";
+                    this.label7.Text = "節省空間(MB):";
+                    this.label8.Text = "處理";
+                    this.btnAddFiles.Text = "添加文件到列表";
+                    this.btnRemove.Text = "從列表中移除所選文件";
+                    this.chkRecursive.Text = "遍歷子目錄?";
+                    this.btnGo.Text = "應用!";
                     break;
                 default:
-                	break;
+                    break;
             }
         }
 
